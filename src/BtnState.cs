@@ -1,0 +1,1 @@
+public enum BtnState { Up, Down }

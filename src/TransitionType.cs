@@ -1,0 +1,1 @@
+public enum TransitionType { sprite, tintColor }
