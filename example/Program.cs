@@ -30,28 +30,39 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
-        try
+        switch (words[0])
         {
-            switch (words[0])
-            {
-                case "click": Click(words[1], words.ElementAtOrDefault(2)); break;
-                case "text": Find(words[1]).GetComponent<Text>().text = string.Join(" ", words.Skip(2)); break;
-                case "press": foreach (var h in Find(words[1]).GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData()); break;
-                case "release": foreach (var h in Find(words[1]).GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData()); break;
-                case "axis": Input.axes["Horizontal"] = float.Parse(words[1]); Input.axes["Vertical"] = float.Parse(words[2]); break;
-                case "touch": foreach (var s in Find(words[1]).GetComponents<MonoBehaviour>()) Engine.Send(s, "OnTriggerEnter", Find(words[2]).GetComponent<Collider>()); break;
-                case "move": Find(words[1]).transform.position = new Vector3(float.Parse(words[2]), float.Parse(words[3]), float.Parse(words[4])); break;
-                case "wait": for (int i = (int)Math.Round(float.Parse(words[1]) / Time.frame); i > 0 && !Engine.quitting; i--) Engine.Frame(); return;
-                case "join": PhotonNetwork.SecondDeviceJoin(words[1], "_Ninja_Custom"); break;
-                case "leave": PhotonNetwork.SecondDeviceLeave(); break;
-                case "background": Engine.Broadcast("OnApplicationPause", true); break;
-                case "foreground": Engine.Broadcast("OnApplicationPause", false); break;
-                case "show": Show(words.ElementAtOrDefault(1)); return;
-                case "quit": Application.Quit(); return;
-                default: Console.WriteLine("unknown command: " + words[0]); return;
-            }
-            Engine.Frame();
+            case "wait":
+                for (int i = (int)Math.Round(float.Parse(words[1]) / Time.frame); i > 0 && !Engine.quitting; i--) Engine.Frame();
+                break;
+            case "show": Try(line, () => Show(words.ElementAtOrDefault(1))); break;
+            case "quit": Application.Quit(); break;
+            default: Engine.Frame(() => Try(line, () => Act(words))); break;
         }
+    }
+
+    static void Act(string[] words)
+    {
+        switch (words[0])
+        {
+            case "click": Click(words[1], words.ElementAtOrDefault(2)); break;
+            case "text": Find(words[1]).GetComponent<Text>().text = string.Join(" ", words.Skip(2)); break;
+            case "press": foreach (var h in Find(words[1]).GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData()); break;
+            case "release": foreach (var h in Find(words[1]).GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData()); break;
+            case "axis": Input.axes["Horizontal"] = float.Parse(words[1]); Input.axes["Vertical"] = float.Parse(words[2]); break;
+            case "touch": foreach (var s in Find(words[1]).GetComponents<MonoBehaviour>()) Engine.Send(s, "OnTriggerEnter", Find(words[2]).GetComponent<Collider>()); break;
+            case "move": Find(words[1]).transform.position = new Vector3(float.Parse(words[2]), float.Parse(words[3]), float.Parse(words[4])); break;
+            case "join": PhotonNetwork.SecondDeviceJoin(words[1], "_Ninja_Custom"); break;
+            case "leave": PhotonNetwork.SecondDeviceLeave(); break;
+            case "background": Engine.Broadcast("OnApplicationPause", true); break;
+            case "foreground": Engine.Broadcast("OnApplicationPause", false); break;
+            default: throw new ArgumentException("unknown command");
+        }
+    }
+
+    static void Try(string line, Action action)
+    {
+        try { action(); }
         catch (Exception e) { Console.WriteLine($"cannot do '{line}': {e.Message}"); }
     }
 

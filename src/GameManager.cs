@@ -47,7 +47,7 @@ public class GameManager : MonoBehaviour
 		// from the previous scene is undone here.
 		Time.timeScale = 1;
 		AudioListener.pause = false;
-		Levels [Preferences.Instance.Level - 1].SetActive (false);
+		Levels [Preferences.Instance.Level - 1].SetActive (true);
 
         enemiesList = GameObject.FindGameObjectsWithTag("NinjaAI");
         enemiesCount = enemiesList.Length;
@@ -104,6 +104,7 @@ public class GameManager : MonoBehaviour
         if (enemiesCount <= 0 && !onceLevel)
         {
             onceLevel = true;
+            levelComplete();
         }
     }
 
@@ -112,8 +113,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	public void btn_Next(){
-        // Level stops at 6, so Next on the last level replays it.
-        if (Preferences.Instance.Level < 6)
+        // Level stops at 5, the last mission, so Next on it replays it.
+        if (Preferences.Instance.Level < 5)
         {
             Preferences.Instance.Level++;
         }

@@ -195,13 +195,15 @@ namespace UnityEngine
 
         internal static void NextFrame(Action action) => nextFrame.Add(action);
 
-        public static void Frame()
+        /// <summary>One frame; input, as a host's clicks and touches, comes after Start and before Update.</summary>
+        public static void Frame(Action input = null)
         {
             var actions = nextFrame.ToList();
             nextFrame.Clear();
             actions.ForEach(Guard);
             Wake();
             foreach (var script in Scripts().Where(b => b.enabled && !b.started)) { script.started = true; Send(script, "Start"); }
+            input?.Invoke();
             Each("Update");
             foreach (var timer in timers.Where(t => now >= t.due - 1e-6).ToList())
             {

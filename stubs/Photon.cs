@@ -106,7 +106,9 @@ public static class PhotonNetwork
         Add(joined, player);
         room = joined;
         Engine.Broadcast("OnJoinedRoom");
-        if (joined.players.Contains(secondDevice)) Spawn(secondDevice, secondDevicePrefab, Vector3.zero, Quaternion.identity);
+        if (!joined.players.Contains(secondDevice)) return;
+        secondDevice.views = 0;
+        Spawn(secondDevice, secondDevicePrefab, Vector3.zero, Quaternion.identity);
     }
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group) =>
