@@ -35,7 +35,7 @@ public static class Program
             case "wait":
                 for (int i = (int)Math.Round(float.Parse(words[1]) / Time.frame); i > 0 && !Engine.quitting; i--) Engine.Frame();
                 break;
-            case "show": Try(line, () => Show(words.ElementAtOrDefault(1))); break;
+            case "show": Try(line, () => Show(words.Length > 1 ? string.Join(" ", words.Skip(1)) : null)); break;
             case "quit": Application.Quit(); break;
             default: Engine.Frame(() => Try(line, () => Act(words))); break;
         }

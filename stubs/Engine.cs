@@ -202,7 +202,8 @@ namespace UnityEngine
             nextFrame.Clear();
             actions.ForEach(Guard);
             Wake();
-            foreach (var script in Scripts().Where(b => b.enabled && !b.started)) { script.started = true; Send(script, "Start"); }
+            foreach (var script in Scripts().Where(b => b.enabled && !b.started))
+                if (script.gameObject.activeInHierarchy && !script.destroyed) { script.started = true; Send(script, "Start"); }
             input?.Invoke();
             Each("Update");
             foreach (var timer in timers.Where(t => now >= t.due - 1e-6).ToList())
