@@ -328,7 +328,6 @@ namespace UnityEngine
         public const float frame = 1 / 30f;
         public static float timeScale = 1;
         public static float deltaTime => frame * timeScale;
-        public static float time => (float)Engine.now;
     }
 
     public static class Application
@@ -489,14 +488,13 @@ namespace UnityEngine
         public static string deviceModel => Environment.MachineName;
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow, Large }
+    public enum AndroidActivityIndicatorStyle { Large }
 
     /// <summary>No device here: the activity indicator is a flag.</summary>
     public static class Handheld
     {
-        public static AndroidActivityIndicatorStyle activityIndicatorStyle;
         public static bool activityIndicatorRunning;
-        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) => activityIndicatorStyle = style;
+        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
         public static void StartActivityIndicator() => activityIndicatorRunning = true;
     }
 }
