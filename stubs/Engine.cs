@@ -171,7 +171,7 @@ namespace UnityEngine
         /// <summary>Replaces the scene now: every object of the old one is destroyed, statics stay.</summary>
         public static void Load(string scene)
         {
-            foreach (var o in objects) { o.destroyed = true; o.components.ForEach(c => c.destroyed = true); }
+            objects.ForEach(Discard);
             objects.Clear(); routines.Clear(); timers.Clear(); doomed.Clear();
             pendingScene = null; loading = default;
             Application.loadedLevelName = scene;
@@ -202,8 +202,8 @@ namespace UnityEngine
             nextFrame.Clear();
             actions.ForEach(Guard);
             Wake();
-            foreach (var script in Scripts().Where(b => b.enabled && !b.started))
-                if (script.gameObject.activeInHierarchy && !script.destroyed) { script.started = true; Send(script, "Start"); }
+            foreach (var script in Scripts().Where(b => !b.started))
+                if (Runs(script)) { script.started = true; Send(script, "Start"); }
             input?.Invoke();
             Each("Update");
             foreach (var timer in timers.Where(t => now >= t.due - 1e-6).ToList())
@@ -232,8 +232,11 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (var script in Scripts().Where(b => b.started))
-                if (script.enabled && script.gameObject.activeInHierarchy && !script.destroyed) Send(script, message);
+                if (Runs(script)) Send(script, message);
         }
+
+        /// <summary>Checked at each call, since an earlier script may have switched this one off.</summary>
+        static bool Runs(MonoBehaviour script) => script.enabled && script.gameObject.activeInHierarchy && !script.destroyed;
 
         /// <summary>Calls a method by name (private too) when the script has it; an exception is printed.</summary>
         public static void Send(Component target, string method, params object[] args)
@@ -276,7 +279,13 @@ namespace UnityEngine
         {
             if (obj is Component component) { component.gameObject.components.Remove(component); component.destroyed = true; }
             if (obj is not GameObject root) return;
-            foreach (var o in Tree(root).ToList()) { o.destroyed = true; o.components.ForEach(c => c.destroyed = true); objects.Remove(o); }
+            foreach (var o in Tree(root).ToList()) { Discard(o); objects.Remove(o); }
+        }
+
+        static void Discard(GameObject o)
+        {
+            o.destroyed = true;
+            o.components.ForEach(c => c.destroyed = true);
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
