@@ -22,6 +22,10 @@ public class Player : MonoBehaviour {
 
     void Start() {
 
+        if(Preferences.Instance.Level > 3){
+            health = 700;
+        }
+
         if (sliderHealth != null)
         {
             sliderHealth.maxValue = health;
@@ -31,10 +35,6 @@ public class Player : MonoBehaviour {
         if (Application.loadedLevelName.EndsWith("y"))
         {
             InvokeRepeating("energyRefill", 0.1f, 0.1f);
-        }
-
-        if(Preferences.Instance.Level > 3){
-            health = 700;
         }
     }
 

@@ -16,7 +16,8 @@ public class SwordCollision : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.CompareTag(tag))
+        // The target's body parts count too: a sword aimed at "Player" also hits "PlayerBones".
+        if (other.gameObject.CompareTag(tag) || other.gameObject.CompareTag(tag + "Bones"))
         {
             Debug.Log(other.gameObject.name);
 

@@ -65,6 +65,7 @@ public class SinglePlayerTests : GameTest
         Assert.Equal(special, Get("BtnSpecial").activeSelf);
         Assert.Equal(!special, Get("BtnSpecialDisabled").activeSelf);
         Assert.Equal(health, Get<Player>("Hero").health);
+        Assert.Equal(health, Get<Slider>("SliderHealth").maxValue);
     }
 
     [Fact]
@@ -111,10 +112,13 @@ public class SinglePlayerTests : GameTest
         PlayLevel(1);
         Run("touch Ninja1Sword Hero");
         Assert.Equal(90, Get<Player>("Hero").health, 1);
+        new GameObject("HeroBone") { tag = "PlayerBones" }.AddComponent<Collider>();
+        Run("touch Ninja1Sword HeroBone");
+        Assert.Equal(80, Get<Player>("Hero").health, 1);
         Assert.True(Get<Image>("bloodSprite").enabled);
         Run("wait 0.6");
         Assert.False(Get<Image>("bloodSprite").enabled);
-        Assert.InRange(Get<Slider>("SliderHealth").value, 90.3f, 91);
+        Assert.InRange(Get<Slider>("SliderHealth").value, 80.3f, 81);
         Run("touch Hero DeathZone", "wait 0.5");
         Assert.True(Get("GameOver").activeSelf);
         Assert.Equal(0, Time.timeScale);
