@@ -29,7 +29,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// isDead starts true and is cleared after the first game-over, so a loss is counted and its
-    /// screen shown once per scene. LCScore does the same for win stats.
+    /// screen shown once per scene. LCScore does the same for win stats; a loss clears it too, so no
+    /// win is recorded after a loss.
     /// </summary>
     bool isDead = true,LCScore=true;
     public Text LC_Wins, LC_Looses, LC_Life_Height, LC_Highest_Height, LC_Last_Height;
@@ -98,6 +99,7 @@ public class GameManager : MonoBehaviour
 
                 GameOverFunc();
                 isDead = false;
+                LCScore = false;
             }
         }
 
@@ -196,7 +198,7 @@ public class GameManager : MonoBehaviour
         if (Application.loadedLevelName.EndsWith("r)"))
         {
             // levelComplete also runs from the main-menu button, so the win is recorded only once
-            // per scene.
+            // per scene, and never after a loss.
             if (LCScore)
             {
                 Preferences.Instance.Wins++;

@@ -20,12 +20,13 @@ public class NetworkScript : Photon.PunBehaviour
     public PhotonView[] PUNPlayer;
 
     /// <summary>
-    /// Static, so the value outlives scene loads; 1 spawns at SpawnPoint1 and 2 at SpawnPoint2.
+    /// 1 spawns at SpawnPoint1 and 2 at SpawnPoint2. Each match starts at 1; creating a room sets 2.
     /// </summary>
     public static int PlayerNum = 1;
     //Connect with Photon Network
     void Start()
     {
+        PlayerNum = 1;
         PhotonNetwork.ConnectUsingSettings("v0.1");
         // A missing or empty saved name falls back to the device model.
         if (PlayerPrefs.GetString("UserName") == string.Empty)

@@ -18,7 +18,6 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
         PhotonNetwork.Disconnect();
         PhotonNetwork.SecondDeviceLeave();
-        NetworkScript.PlayerNum = 1;
         Input.axes.Clear();
         Engine.quitting = false;
     }

@@ -53,8 +53,8 @@ public class MultiplayerTests : GameTest
     [Fact]
     public void JoinerOfAWaitingRoomSpawnsAtSpawnPoint1AndMarksTheOpponent()
     {
-        Program.Begin();
-        Run("join Ren", "click btn_Play", "click MultiPlayer", "wait 0.3");
+        StartMatch("Kira");
+        Run("click btn_MainMenu", "wait 0.3", "join Ren", "click btn_Play", "click MultiPlayer", "wait 0.3");
         var mine = Copy(true);
         Assert.Equal(2001, mine.viewID);
         Assert.Equal(Get("SpawnPoint1").transform.position, mine.transform.position);
@@ -86,18 +86,23 @@ public class MultiplayerTests : GameTest
         Assert.Equal("Lifetime Height : 12", Get<Text>("LC_Life_Height").text);
     }
 
-    [Fact]
-    public void OwnDeathLosesOnceLeavesTheRoomAndShowsTheStats()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void OwnDeathLosesOnceLeavesTheRoomAndShowsTheStats(bool opponent)
     {
         StartMatch("Kira");
-        Run("join Ren", "wait 2.2", "move _Ninja_Custom 3 4 0", "touch _Ninja_Custom DeathZone", "wait 0.5");
+        if (opponent) Run("join Ren", "wait 2.2");
+        Run("move _Ninja_Custom 3 4 0", "touch _Ninja_Custom DeathZone", "wait 0.5");
         Assert.Equal(1, Preferences.Instance.Loose);
         Assert.Equal(4, Preferences.Instance.Last_Height);
         Assert.Empty(PhotonNetwork.playerList);
         Assert.True(Get("GameOver").activeSelf);
         Assert.Equal("Loose : 1", Get<Text>("GO_Looses").text);
-        // The first commit's opponent-left check then finds the room empty and records a win too.
-        Assert.Equal(1, Preferences.Instance.Wins);
+        Run("click btn_MainMenu", "wait 0.3");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.Equal(0, Preferences.Instance.Wins);
+        Assert.Equal(4, Preferences.Instance.Life_Height);
     }
 
     [Theory]
